@@ -1,0 +1,46 @@
+using System;
+
+public class CharacterItems : InventoryItems<CharacterType, CharacterItem>
+{
+	private const CharacterType firstType = CharacterType.Boy;
+
+	private readonly Action changed;
+	private CharacterType selectedType = firstType;
+
+	/// <summary>
+	/// The first character is unlocked and selected, the others locked.
+	/// </summary>
+	public CharacterItems(Action changed) : base(type => new CharacterItem(type, type == firstType))
+	{
+		this.changed = changed;
+	}
+
+	public CharacterItem Selected
+	{
+		get { return GetItem(selectedType); }
+	}
+
+	/// <summary>
+	/// A locked character cannot be selected; the call then does nothing.
+	/// </summary>
+	public void Select(CharacterType type)
+	{
+		if (!GetItem(type).IsUnlocked || type == selectedType)
+		{
+			return;
+		}
+		selectedType = type;
+		changed();
+	}
+
+	public void Unlock(CharacterType type)
+	{
+		CharacterItem item = GetItem(type);
+		if (item.IsUnlocked)
+		{
+			return;
+		}
+		item.Unlock();
+		changed();
+	}
+}

@@ -1,0 +1,10 @@
+public class ConsumableShopItem : ShopItem
+{
+	public ConsumableType itemType;
+	public int count;
+
+	protected override void Deliver(Inventory inventory)
+	{
+		inventory.Consumables.GetItem(itemType).Add(count);
+	}
+}

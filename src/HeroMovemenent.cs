@@ -1,0 +1,7 @@
+public enum HeroMovemenent {
+	Shift,
+	Jump,
+	FaceJump,
+	BigJump,
+	Roll
+}

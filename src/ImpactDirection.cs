@@ -1,0 +1,5 @@
+public enum ImpactDirection {
+	Left,
+	Right,
+	Forward
+}

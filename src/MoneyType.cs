@@ -1,0 +1,9 @@
+/// <summary>
+/// PriceView indexes its currency icons by the value.
+/// </summary>
+public enum MoneyType
+{
+	Coins,
+	Clover,
+	RealMoney
+}

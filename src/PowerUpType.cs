@@ -1,0 +1,8 @@
+public enum PowerUpType {
+	CoinDoubler,
+	PiggyBank,
+	Bubble,
+	Crown,
+	Clover,
+	WindShoes
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// TaskView's sprites follow this order.
+/// </summary>
+public enum TaskState
+{
+	InProgress,
+	Completed,
+	Failed
+}

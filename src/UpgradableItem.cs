@@ -1,0 +1,32 @@
+using System;
+
+public class UpgradableItem
+{
+	private readonly Action changed;
+
+	public UpgradableLevel Level { get; private set; }
+
+	public bool IsFullUpgraded
+	{
+		get { return Level == UpgradableLevel.Level5; }
+	}
+
+	public UpgradableItem(Action changed)
+	{
+		this.changed = changed;
+		Level = UpgradableLevel.Level0;
+	}
+
+	/// <summary>
+	/// Does nothing once full upgraded.
+	/// </summary>
+	public void LevelUp()
+	{
+		if (IsFullUpgraded)
+		{
+			return;
+		}
+		Level++;
+		changed();
+	}
+}

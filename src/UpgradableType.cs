@@ -1,0 +1,7 @@
+public enum UpgradableType
+{
+	Bubble,
+	Coins2X,
+	Crown,
+	PiggyBank
+}

@@ -292,7 +292,7 @@ public class GameController : MonoBehaviour
         var saveMeItem = hero.inventory.Consumables.GetItem(ConsumableType.SaveMe);
         if(saveMeItem.Count >= requaredSaveMeCount)
         {
-            saveMeItem.Spend(saveMeItem.Count);
+            saveMeItem.Spend(requaredSaveMeCount);
             hero.ActivateSaveMe();
         }
         else
@@ -303,7 +303,7 @@ public class GameController : MonoBehaviour
             {
                 if(success)
                 {
-                    saveMeItem.Spend(saveMeItem.Count);
+                    saveMeItem.Spend(requaredSaveMeCount);
                     hero.ActivateSaveMe();
                 }
                 else

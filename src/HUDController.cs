@@ -17,6 +17,11 @@ public class HUDController : MonoBehaviour
 	public Image windShoesProgressBar;
 	public Button windShoesBtn;
 	
+	public BonusView bubbleView;
+	public BonusView coinDoublerView;
+	public BonusView crownView;
+	public BonusView piggyBankView;
+	
 	public AudioSource audioSource;
 	
 	public AudioClip taskCompletedSFX;
@@ -75,6 +80,11 @@ public class HUDController : MonoBehaviour
 		// Maps progress into 0.17..0.83 of the bar: 0 gives 0.17, 0.5 gives 0.5, 1 gives 0.83.
 		float t = 0.17f;
 		windShoesProgressBar.fillAmount = (1 - t*2)*progress + t;
+		
+		bubbleView.UpdateValue(gameController.Hero.Bubble.Progress);
+		coinDoublerView.UpdateValue(gameController.Hero.CoinDoubler.Progress);
+		crownView.UpdateValue(gameController.Hero.Crown.Progress);
+		piggyBankView.UpdateValue(gameController.Hero.PiggyBank.Progress);
 	}
 	
 	private void AddTaskState(Task task)

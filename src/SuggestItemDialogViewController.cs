@@ -24,11 +24,12 @@ public class SuggestItemDialogViewController : StoreViewController
 
         ShopItemController shopItemCtrl = shopItemCtrls[0];
         shopItemCtrl.InitWithShopItem(suggestItem, Player.Inventory);
-        shopItemCtrl.DisplaySuggestedItem = false;
 
         shopItemCtrl.ReceiptReceived += OnReceiptHandler;
 
         navigationController.Push(this);
+        // After the push: appearing inits the item again, which turns suggestions back on.
+        shopItemCtrl.DisplaySuggestedItem = false;
     }
 
     void Finish(bool status)

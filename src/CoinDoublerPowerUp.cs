@@ -18,9 +18,7 @@ public class CoinDoublerPowerUp : HeroPowerUp {
 	}
 
 	public override void Deactivate() {
-		if (IsActive) {
-			hero.CoinKeeper.Multiplier--;
-		}
+		hero.CoinKeeper.Multiplier--;
 		base.Deactivate();
 	}
 }

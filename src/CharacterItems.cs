@@ -20,12 +20,9 @@ public class CharacterItems : InventoryItems<CharacterType, CharacterItem>
 		get { return GetItem(selectedType); }
 	}
 
-	/// <summary>
-	/// A locked character cannot be selected; the call then does nothing.
-	/// </summary>
 	public void Select(CharacterType type)
 	{
-		if (!GetItem(type).IsUnlocked || type == selectedType)
+		if (type == selectedType)
 		{
 			return;
 		}
@@ -35,12 +32,7 @@ public class CharacterItems : InventoryItems<CharacterType, CharacterItem>
 
 	public void Unlock(CharacterType type)
 	{
-		CharacterItem item = GetItem(type);
-		if (item.IsUnlocked)
-		{
-			return;
-		}
-		item.Unlock();
+		GetItem(type).Unlock();
 		changed();
 	}
 }

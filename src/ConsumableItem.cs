@@ -11,26 +11,14 @@ public class ConsumableItem
 		this.changed = changed;
 	}
 
-	/// <summary>
-	/// Spends at most what there is; the count never goes below zero.
-	/// </summary>
 	public void Spend(int count)
 	{
-		int spent = Math.Min(count, Count);
-		if (spent <= 0)
-		{
-			return;
-		}
-		Count -= spent;
+		Count -= count;
 		changed();
 	}
 
 	public void Add(int count)
 	{
-		if (count <= 0)
-		{
-			return;
-		}
 		Count += count;
 		changed();
 	}

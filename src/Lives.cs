@@ -63,10 +63,6 @@ public class Lives
 	public void SpendLife()
 	{
 		Restore();
-		if (count <= 0)
-		{
-			return;
-		}
 		if (count == maxLives)
 		{
 			nextLifeTime = Time.unscaledTime + restoreInterval;

@@ -6,7 +6,6 @@ public class MissionResult
 {
 	public MissionResult(Mission mission, bool completed, int baseScore, int baseCoins, int score, int coins)
 	{
-		Mission = mission;
 		Completed = completed;
 		BaseScore = baseScore;
 		BaseCoins = baseCoins;
@@ -25,7 +24,6 @@ public class MissionResult
 		}
 	}
 
-	public Mission Mission { get; private set; }
 	public bool Completed { get; private set; }
 	public int BaseScore { get; private set; }
 	public int BaseCoins { get; private set; }

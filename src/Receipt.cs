@@ -7,8 +7,7 @@ public class Receipt
 	{
 		Success,
 		NotEnoughMoney,
-		NotPaid,
-		Unavailable
+		NotPaid
 	}
 
 	public ReceiptStatus Status { get; private set; }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Something the shop sells. A coin or clover price is paid from the inventory's wallet, a
-/// real-money price through the app store; the kinds only say what is delivered, when the item can
-/// no longer be bought and, if it differs, what it costs.
+/// real-money price through the app store; the kinds only say what is delivered and, if it differs,
+/// what it costs.
 /// </summary>
 public abstract class ShopItem : ScriptableObject
 {
@@ -29,13 +29,6 @@ public abstract class ShopItem : ScriptableObject
 
 	public void BeginBuy(Inventory inventory, Action<Receipt> completed)
 	{
-		string unavailable = UnavailableReason(inventory);
-		if (unavailable != null)
-		{
-			completed(new Receipt(Receipt.ReceiptStatus.Unavailable, null, unavailable));
-			return;
-		}
-
 		Money cost = PriceFor(inventory);
 		if (cost.currency == MoneyType.RealMoney)
 		{
@@ -70,14 +63,6 @@ public abstract class ShopItem : ScriptableObject
 	protected virtual Money PriceFor(Inventory inventory)
 	{
 		return price;
-	}
-
-	/// <summary>
-	/// Why the item can no longer be bought into the inventory; null when it can.
-	/// </summary>
-	protected virtual string UnavailableReason(Inventory inventory)
-	{
-		return null;
 	}
 
 	/// <summary>

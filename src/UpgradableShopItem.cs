@@ -9,12 +9,7 @@ public class UpgradableShopItem : ShopItem
 	protected override Money PriceFor(Inventory inventory)
 	{
 		int level = (int)inventory.Upgrades.GetItem(itemType).Level;
-		return prices != null && level < prices.Length ? prices[level] : null;
-	}
-
-	protected override string UnavailableReason(Inventory inventory)
-	{
-		return inventory.Upgrades.GetItem(itemType).IsFullUpgraded ? Title + " is already full upgraded" : null;
+		return level < prices.Length ? prices[level] : null;
 	}
 
 	protected override void Deliver(Inventory inventory)

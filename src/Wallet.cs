@@ -18,14 +18,10 @@ public class Wallet
 	}
 
 	/// <summary>
-	/// Adds to the balance of the money's currency; nothing for an amount of zero or less.
+	/// Adds to the balance of the money's currency.
 	/// </summary>
 	public void Deposit(Money money)
 	{
-		if (money.amount <= 0)
-		{
-			return;
-		}
 		SetBalance(money.currency, GetBalance(money.currency).amount + money.amount);
 		changed();
 	}

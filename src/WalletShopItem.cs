@@ -8,7 +8,7 @@ public class WalletShopItem : ShopItem
 
 	protected override string ProductId
 	{
-		get { return product != null ? product.ProductID : null; }
+		get { return product.ProductID; }
 	}
 
 	protected override void Deliver(Inventory inventory)

@@ -51,7 +51,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void CharacterIsBoughtWithCloversOnceThenUnavailable()
+	public void CharacterIsBoughtWithClovers()
 	{
 		inv.Wallet.Deposit(new Money(12, MoneyType.Clover));
 		inv.Wallet.Deposit(Coins(10));
@@ -61,17 +61,13 @@ public class ShopTests
 		Assert.False(inv.Characters.GetItem(CharacterType.Robot).IsUnlocked);
 		Assert.Equal(7, inv.Wallet.CloverBalance.amount);
 		Assert.Equal(10, inv.Wallet.CoinBalance.amount);
-		Assert.Equal(Receipt.ReceiptStatus.Unavailable, Buy(item).Status);
-		Assert.Equal(7, inv.Wallet.CloverBalance.amount);
 	}
 
 	[Fact]
-	public void LivesPackIsUnavailableWhileFullAndFillsOtherwise()
+	public void LivesPackFillsTheLives()
 	{
 		inv.Wallet.Deposit(Coins(100));
 		var pack = new LivesPackShopItem { price = Coins(40) };
-		Assert.Equal(Receipt.ReceiptStatus.Unavailable, Buy(pack).Status);
-		Assert.Equal(100, inv.Wallet.CoinBalance.amount);
 		inv.Lives.SpendLife();
 		inv.Lives.SpendLife();
 		Assert.Equal(Receipt.ReceiptStatus.Success, Buy(pack).Status);
@@ -95,17 +91,6 @@ public class ShopTests
 		Assert.Equal(UpgradableLevel.Level2, inv.Upgrades.GetItem(UpgradableType.Crown).Level);
 		Assert.Equal(70, inv.Wallet.CoinBalance.amount);
 		Assert.Equal(UpgradableLevel.Level0, inv.Upgrades.GetItem(UpgradableType.Bubble).Level);
-	}
-
-	[Fact]
-	public void UpgradeAtLevel5IsUnavailable()
-	{
-		inv.Wallet.Deposit(Coins(1000));
-		for (int i = 0; i < 5; i++) Assert.Equal(Receipt.ReceiptStatus.Success, Buy(Upgrade()).Status);
-		Assert.Equal(850, inv.Wallet.CoinBalance.amount);
-		Assert.Equal(Receipt.ReceiptStatus.Unavailable, Buy(Upgrade()).Status);
-		Assert.Equal(UpgradableLevel.Level5, inv.Upgrades.GetItem(UpgradableType.Crown).Level);
-		Assert.Equal(850, inv.Wallet.CoinBalance.amount);
 	}
 
 	[Fact]

@@ -74,10 +74,6 @@ public class Lives
 	public void Fill()
 	{
 		Restore();
-		if (count >= maxLives)
-		{
-			return;
-		}
 		count = maxLives;
 		changed();
 	}

@@ -17,15 +17,8 @@ public class UpgradableItem
 		Level = UpgradableLevel.Level0;
 	}
 
-	/// <summary>
-	/// Does nothing once full upgraded.
-	/// </summary>
 	public void LevelUp()
 	{
-		if (IsFullUpgraded)
-		{
-			return;
-		}
 		Level++;
 		changed();
 	}

@@ -47,15 +47,7 @@ public class Wallet
 
 	private Money GetBalance(MoneyType currency)
 	{
-		switch (currency)
-		{
-			case MoneyType.Coins:
-				return CoinBalance;
-			case MoneyType.Clover:
-				return CloverBalance;
-			default:
-				throw new ArgumentException("The wallet keeps no " + currency);
-		}
+		return currency == MoneyType.Coins ? CoinBalance : CloverBalance;
 	}
 
 	/// <summary>

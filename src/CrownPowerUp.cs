@@ -17,7 +17,9 @@ public class CrownPowerUp : HeroPowerUp {
 	}
 
 	public override void Deactivate() {
-		hero.Score.ScorePow--;
+		if (IsActive) {
+			hero.Score.ScorePow--;
+		}
 		base.Deactivate();
 	}
 }

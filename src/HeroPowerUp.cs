@@ -44,10 +44,12 @@ public class HeroPowerUp {
 
 	public void Update(float deltaTime) {
 		if (timer <= 0) return;
-		timer -= deltaTime;
-		// Deactivate runs once, on the frame the timer crosses zero.
-		if (!IsActive) {
+		// Deactivate runs once, on the frame the timer crosses zero, while the power-up still
+		// reads active.
+		if (timer <= deltaTime) {
 			Deactivate();
+			return;
 		}
+		timer -= deltaTime;
 	}
 }

@@ -25,7 +25,9 @@ public class WindShoesPowerUp : HeroPowerUp {
 
 	public override void Deactivate() {
 		hero.Speed.IsBoost = false;
-		hero.Score.ScorePow--;
+		if (IsActive) {
+			hero.Score.ScorePow--;
+		}
 		base.Deactivate();
 	}
 

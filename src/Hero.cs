@@ -298,8 +298,9 @@ public class Hero : MonoBehaviour {
 				character.PickCrown();
 				break;
 			case PowerUpType.WindShoes:
-				activated = WindShoes.Activate();
-				if (activated) { character.PickWindShoes(); }
+				// The stepped wind shoes, which the hit and the active query read; a step plays its
+				// own pickup.
+				activated = WindShoesNew.ForceNextStep();
 				break;
 		}
 		if (activated && powerUpActivated != null) {

@@ -43,14 +43,17 @@ public class WindShoes {
 	}
 
 	/// <summary>
-	/// A bought step costs one consumable and resets the distance count.
+	/// A bought step costs one consumable and resets the distance count. Returns whether it was
+	/// bought.
 	/// </summary>
-	public void ForceNextStep() {
+	public bool ForceNextStep() {
 		ConsumableItem item = hero.inventory.Consumables.GetItem(ConsumableType.WindShoes);
 		if (currentStep < stepCount && item.Count > 0) {
 			item.Spend(1);
 			NextStep();
+			return true;
 		}
+		return false;
 	}
 
 	public void NextStep() {

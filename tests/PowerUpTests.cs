@@ -106,16 +106,18 @@ public class PowerUpTests : EngineTest
 	}
 
 	[Fact]
-	public void ForceNextStepSpendsAConsumableAndNeedsOne()
+	public void ActivatedWindShoesBuyAStepWithAConsumableThatTakesAHit()
 	{
 		ConsumableItem shoes = hero.inventory.Consumables.GetItem(ConsumableType.WindShoes);
-		hero.WindShoesNew.ForceNextStep();
-		Assert.False(hero.WindShoesNew.IsActive);
+		hero.ActivatePowerUp(PowerUpType.WindShoes);
+		Assert.False(hero.IsPowerUpActive(PowerUpType.WindShoes));
 		shoes.Add(1);
-		hero.WindShoesNew.ForceNextStep();
-		Assert.True(hero.WindShoesNew.IsActive);
+		hero.ActivatePowerUp(PowerUpType.WindShoes);
+		Assert.True(hero.IsPowerUpActive(PowerUpType.WindShoes));
 		Assert.Equal(2, hero.Score.Multiplier);
 		Assert.Equal(0, shoes.Count);
+		hero.DefaultHit();
+		Assert.False(hero.Health.IsDied);
 	}
 
 	[Fact]
@@ -130,16 +132,19 @@ public class PowerUpTests : EngineTest
 	}
 
 	[Fact]
-	public void CrownEffectEndsWithItsTimer()
+	public void CrownEffectEndsWithItsTimerAndOnlyOnce()
 	{
+		Run(100);
 		hero.ActivatePowerUp(PowerUpType.Crown);
 		hero.ActivatePowerUp(PowerUpType.Crown);
-		Assert.Equal(2, hero.Score.Multiplier);
+		Assert.Equal(4, hero.Score.Multiplier);
 		hero.Crown.Update(4.9f);
-		Assert.Equal(2, hero.Score.Multiplier);
+		Assert.Equal(4, hero.Score.Multiplier);
 		hero.Crown.Update(0.2f);
 		Assert.False(hero.Crown.IsActive);
-		Assert.Equal(1, hero.Score.Multiplier);
+		Assert.Equal(2, hero.Score.Multiplier);
+		hero.Crown.Deactivate();
+		Assert.Equal(2, hero.Score.Multiplier);
 	}
 
 	[Fact]

@@ -17,6 +17,12 @@ public class FreeLifeController : MonoBehaviour
 	public void Terminate()
 	{
 	}
+
+	// The ad service raises no readiness event, so the state is polled while the store shows.
+	void Update()
+	{
+		UpdateFreeLifeBtnState();
+	}
 	
 	public void OnFreeLifeBtn()
 	{

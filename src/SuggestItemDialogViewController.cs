@@ -21,6 +21,12 @@ public class SuggestItemDialogViewController : StoreViewController
         this.completed = completed;
 
         WalletShopItem suggestItem = FindBestItem(wherewithal);
+        // No pack covers the shortage: there is nothing to offer, so the offer is declined.
+        if (suggestItem == null)
+        {
+            completed(false);
+            return;
+        }
 
         ShopItemController shopItemCtrl = shopItemCtrls[0];
         shopItemCtrl.InitWithShopItem(suggestItem, Player.Inventory);

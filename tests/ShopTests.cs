@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using Xunit;
 
 [Collection("engine")]
-public class ShopTests
+public class ShopTests : EngineTest
 {
 	readonly Inventory inv = new Inventory();
 	int updates;
@@ -48,6 +49,17 @@ public class ShopTests
 		Assert.Equal(20, inv.Wallet.CoinBalance.amount);
 		Assert.Equal(0, inv.Consumables.GetItem(ConsumableType.SaveMe).Count);
 		Assert.Equal(0, updates);
+	}
+
+	[Fact]
+	public void SuggestionIsDeclinedWhenNoPackCoversTheShortage()
+	{
+		var dialog = Go("suggestion").AddComponent<SuggestItemDialogViewController>();
+		dialog.shopItemCtrls = new ShopItemController[] { Go("pack").AddComponent<WalletShopItemController>() };
+		dialog.suggestedItems = new List<WalletShopItem> { new WalletShopItem { amount = Coins(500) } };
+		bool? accepted = null;
+		dialog.Init(Coins(600), ok => accepted = ok);
+		Assert.False(accepted);
 	}
 
 	[Fact]

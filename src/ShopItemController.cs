@@ -56,8 +56,9 @@ public abstract class ShopItemController : MonoBehaviour
 		
 		UpdatePrice();
 		
-		// Subscribes, then refreshes at once, so the view is current before the first inventory
-		// change.
+		// Subscribes once however often Init runs, then refreshes at once, so the view is current
+		// before the first inventory change.
+		inventory.onUpdated -= UpdateValues;
 		inventory.onUpdated += UpdateValues;
 		UpdateValues(inventory);
 	}

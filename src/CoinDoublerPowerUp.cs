@@ -18,7 +18,9 @@ public class CoinDoublerPowerUp : HeroPowerUp {
 	}
 
 	public override void Deactivate() {
-		hero.CoinKeeper.Multiplier--;
+		if (IsActive) {
+			hero.CoinKeeper.Multiplier--;
+		}
 		base.Deactivate();
 	}
 }

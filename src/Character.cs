@@ -115,18 +115,18 @@ public class Character : MonoBehaviour
 
         // Tilts the model near a cube edge. Distances of 5 or more give no tilt, 2.5 gives 22.5°,
         // and 0 gives 45°; the sign of the distance sets the direction.
-        float borderOffset = Mathf.Clamp(Mathf.Abs(hero.CubePosition.ForwardDistanceToBorder), 0f, 5f);
-        float persentRotate = (5f - borderOffset) / 5f;
+        float borderOffset = Mathf.Clamp(Mathf.Abs(hero.CubePosition.ForwardDistanceToBorder), 0f, distanceFromBorder);
+        float persentRotate = (distanceFromBorder - borderOffset) / distanceFromBorder;
         float angle = persentRotate * Mathf.Sign(hero.CubePosition.ForwardDistanceToBorder) * 45f;
 
-        Quaternion t = Quaternion.AngleAxis(angle, rootTransform.Right) * rootTransform.Rotation;
+        Quaternion rotation = Quaternion.AngleAxis(angle, rootTransform.Right) * rootTransform.Rotation;
 
         targetRightOffset = rootTransform.RightOffset;
-        // The offsets are local to the tilted frame and are rotated by t before the root position
+        // The offsets are local to the tilted frame and are rotated by it before the root position
         // is added.
-        Vector3 up = t * (Vector3.right * currentRightOffset + Vector3.up * rootTransform.UpOffset);
-        GoTransform.position = up + rootTransform.RootPosition;
-        GoTransform.rotation = t;
+        Vector3 offset = rotation * (Vector3.right * currentRightOffset + Vector3.up * rootTransform.UpOffset);
+        GoTransform.position = offset + rootTransform.RootPosition;
+        GoTransform.rotation = rotation;
 
         // Keeps the shadow on the ground, 0.1 above it, however high the hero is.
         shadowTransform.localPosition = Vector3.up * (hero.CubePosition.GroundLevel - hero.CubePosition.Height + 0.1f);

@@ -58,10 +58,10 @@ public class FreeLifeController : MonoBehaviour
 	/// </summary>
 	private void UpdateFreeLifeBtnState()
 	{
-		bool enabled = Advertisement.isReady(null);
-		freeLifeBtn.enabled = enabled;
-		loadingView.gameObject.SetActive(!enabled);
-		availableView.gameObject.SetActive(enabled);
+		bool ready = Advertisement.isReady(null);
+		freeLifeBtn.enabled = ready;
+		loadingView.gameObject.SetActive(!ready);
+		availableView.gameObject.SetActive(ready);
 	}
 	#endregion
 }

@@ -162,14 +162,14 @@ public class GameScenario
     {
         get
         {
-            int num = 0;
+            int count = 0;
             foreach (var m in Missions)
             {
                 if (m.IsCompleted)
-                    num++;
+                    count++;
             }
 
-            return num;
+            return count;
         }
     }
     #endregion

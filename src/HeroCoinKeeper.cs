@@ -62,7 +62,7 @@ public class HeroCoinKeeper {
 	/// dropped from the list.
 	/// </summary>
 	public bool Update(CubePosition cubePosition, float deltaTime) {
-		List<Coin> concatenated = new List<Coin>();
+		List<Coin> flyingCoins = new List<Coin>();
 		int diapeared = 0;
 		foreach (var coin in pickedCoins) {
 			if (coin != null) {
@@ -77,11 +77,11 @@ public class HeroCoinKeeper {
 				}
 				else {
 					coin.GoTransform.position = Vector3.MoveTowards(coin.GoTransform.position, actPoint, attractionSpeed * deltaTime);
-					concatenated.Add(coin);
+					flyingCoins.Add(coin);
 				}
 			}
 		}
-		pickedCoins = concatenated;
+		pickedCoins = flyingCoins;
 		return diapeared > 0;
 	}
 }

@@ -46,8 +46,8 @@ public class LivesPackShopItemController : ShopItemController
 		
 		countText.text = inv.Lives.AvailableLivesCount.ToString();
 		
-		string to =  string.Empty;
-		LocalizationManager.TryGetTermTranslation (timeToNextLifeLocId, out to);
+		string timeToNextLifeText =  string.Empty;
+		LocalizationManager.TryGetTermTranslation (timeToNextLifeLocId, out timeToNextLifeText);
 		string fullText = string.Empty;
 		// Only the full-lives text falls back to FULL! when untranslated. The countdown prefix has
 		// no such fallback.
@@ -55,7 +55,7 @@ public class LivesPackShopItemController : ShopItemController
 		{
 			fullText = "FULL!";
 		}
-		timerText.text = inv.Lives.IsFull ? fullText : (to + " " + inventory.Lives.TimeToNextLifeString);
+		timerText.text = inv.Lives.IsFull ? fullText : (timeToNextLifeText + " " + inventory.Lives.TimeToNextLifeString);
 	}
 	
 	private IEnumerator UpdateLivesValues(Inventory inv)

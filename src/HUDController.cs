@@ -78,8 +78,8 @@ public class HUDController : MonoBehaviour
 		windShoesContText.text = count.ToString();
 		
 		// Maps progress into 0.17..0.83 of the bar: 0 gives 0.17, 0.5 gives 0.5, 1 gives 0.83.
-		float t = 0.17f;
-		windShoesProgressBar.fillAmount = (1 - t*2)*progress + t;
+		float margin = 0.17f;
+		windShoesProgressBar.fillAmount = (1 - margin*2)*progress + margin;
 		
 		bubbleView.UpdateValue(gameController.Hero.Bubble.Progress);
 		coinDoublerView.UpdateValue(gameController.Hero.CoinDoubler.Progress);

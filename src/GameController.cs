@@ -210,11 +210,11 @@ public class GameController : MonoBehaviour
         }
     }
 
-    public void PauseGame(bool flag)
+    public void PauseGame(bool pause)
     {
         // A timeScale of 0 also freezes WaitForSeconds, so a pending tutorial rewind waits until
         // the game is unpaused.
-        Time.timeScale = flag ? 0 : 1;
+        Time.timeScale = pause ? 0 : 1;
     }
 
     void NextBlock(CubePosition CubePosition)

@@ -60,11 +60,11 @@ public class LevelSelectViewController : UIViewController
         windShoesCountText.text = inv.Consumables.GetItem(ConsumableType.WindShoes).Count.ToString();
     }
 
-    public void OnSilentToggle(bool flag)
+    public void OnSilentToggle(bool isSilent)
     {
         // Silent mode turns both sound and music off; leaving it turns both back on.
-        Player.Settings.Sound = !flag;
-        Player.Settings.Music = !flag;
+        Player.Settings.Sound = !isSilent;
+        Player.Settings.Music = !isSilent;
     }
 
     /// <summary>

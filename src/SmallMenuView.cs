@@ -7,9 +7,9 @@ public class SmallMenuView : MonoBehaviour
 {
     public Animator animationController;
 
-	public void Show (bool flag) 
+	public void Show (bool show) 
 	{
-        if (flag)
+        if (show)
         {
             animationController.Play("Show");
         }

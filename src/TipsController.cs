@@ -14,11 +14,11 @@ public class TipsController : MonoBehaviour
 		// Picks a tip from 0 to tipsCount-1, so the default 32 gives Hint0..Hint31. An
 		// untranslated term leaves the text unchanged.
 		int tipNum = Random.Range(0, int.MaxValue) % tipsCount;
-		string tipText = string.Empty;
+		string translation = string.Empty;
 		string tipLoc = string.Format("{0}{1}", tipLocID, tipNum.ToString());
-		if (LocalizationManager.TryGetTermTranslation(tipLoc, out tipText))
+		if (LocalizationManager.TryGetTermTranslation(tipLoc, out translation))
 		{
-			this.tipText.text = tipText;
+			this.tipText.text = translation;
 		}
 	}
 }
